@@ -282,7 +282,7 @@ public class soundManager : MonoBehaviour {
 				target.Play ();
 				hasSoundPlayed = true;
 				if (!isNanny) {
-					if (name == "title WET") {
+					if (name == "Title WET") {
 						interruptableTitle = targetNr;
 
 					}else if (name =="Charging 1"){

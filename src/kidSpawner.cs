@@ -43,6 +43,15 @@ public class kidSpawner : MonoBehaviour {
 		int numOfSpawners = transform.childCount;
 		kidPool = GameObject.FindGameObjectWithTag ("kidPool").transform;
 		SpawnModifiers = GameObject.FindGameObjectWithTag ("SpawnModifier");
+		if (SpawnModifiers != null) {
+			spawnModifiers modifiers = SpawnModifiers.GetComponent<spawnModifiers> ();
+			maxCooldown = modifiers.getMaxCooldown ();
+			rampUpSpeed = modifiers.getRampUpSpeed ();
+			stageOneMult = modifiers.getStageOneMult ();
+			stageTwoMult = modifiers.getStageTwoMult ();
+			stageThreeMult = modifiers.getStageThreeMult ();
+			stageFourMult = modifiers.getStageFourMult ();
+		}
 		StartCoroutine ("raiseSpawnSpeed");
 		kidSpawners = new Transform[numOfSpawners];
 		for (int i = 0; i < numOfSpawners; i++) {
@@ -51,6 +60,7 @@ public class kidSpawner : MonoBehaviour {
 	}
 
 	public void setTwoPlayers(){
+		singleRaiseSpawnSpeed ();
 	}
 	void FixedUpdate () {
 		if (lm.isReady ()) {
