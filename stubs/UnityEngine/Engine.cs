@@ -133,25 +133,31 @@ namespace UnityEngine {
 			return found;
 		}
 
-		private static void each(string message, object arg, bool startedOnly) {
+		/// <summary>Enabled scripts on active objects, checked as each is reached.</summary>
+		private static IEnumerable<MonoBehaviour> scripts() {
 			foreach (GameObject go in all.ToArray()) {
 				foreach (Component c in go.components.ToArray()) {
 					MonoBehaviour mb = c as MonoBehaviour;
-					if (mb != null && mb.enabled && go.activeInHierarchy && (mb.started || !startedOnly)) {
-						call(mb, message, arg);
+					if (mb != null && mb.enabled && go.activeInHierarchy) {
+						yield return mb;
 					}
 				}
 			}
 		}
 
+		private static void each(string message, object arg, bool startedOnly) {
+			foreach (MonoBehaviour mb in scripts()) {
+				if (mb.started || !startedOnly) {
+					call(mb, message, arg);
+				}
+			}
+		}
+
 		private static void startAll() {
-			foreach (GameObject go in all.ToArray()) {
-				foreach (Component c in go.components.ToArray()) {
-					MonoBehaviour mb = c as MonoBehaviour;
-					if (mb != null && !mb.started && mb.awoken && mb.enabled && go.activeInHierarchy) {
-						mb.started = true;
-						call(mb, "Start", null);
-					}
+			foreach (MonoBehaviour mb in scripts()) {
+				if (!mb.started && mb.awoken) {
+					mb.started = true;
+					call(mb, "Start", null);
 				}
 			}
 		}

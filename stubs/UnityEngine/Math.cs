@@ -33,7 +33,6 @@ namespace UnityEngine {
 		public override int GetHashCode() { return x.GetHashCode() ^ y.GetHashCode() << 2; }
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0f); }
 		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
-		public override string ToString() { return string.Format("({0:F2}, {1:F2})", x, y); }
 	}
 
 	public struct Vector3 {
@@ -47,7 +46,6 @@ namespace UnityEngine {
 			Vector3 d = a - b;
 			return (float)Math.Sqrt(d.x * d.x + d.y * d.y + d.z * d.z);
 		}
-		public override string ToString() { return string.Format("({0:F2}, {1:F2}, {2:F2})", x, y, z); }
 	}
 
 	/// <summary>Only rotations about z are kept, in degrees.</summary>
@@ -55,7 +53,6 @@ namespace UnityEngine {
 		internal float z;
 		public static Quaternion identity { get { return new Quaternion(); } }
 		public static Quaternion Euler(float x, float y, float z) { return new Quaternion { z = z }; }
-		public Vector3 eulerAngles { get { return new Vector3(0f, 0f, (z % 360f + 360f) % 360f); } }
 	}
 
 	public struct Rect {
