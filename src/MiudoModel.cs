@@ -189,7 +189,7 @@ public class MiudoModel : MonoBehaviour {
 
 	/// <summary>
 	/// Returns a random bed whose sprite is on screen, dropping hidden ones as it goes. If none is
-	/// visible the list empties and indexing throws.
+	/// visible the last bed left is returned.
 	/// </summary>
 	GameObject getRandomBed(){
 		System.Collections.Generic.List<GameObject> tempBedsVisible = new System.Collections.Generic.List<GameObject>();
@@ -199,7 +199,7 @@ public class MiudoModel : MonoBehaviour {
 			tempBedsVisible.Add (tempBeds [i]);
 		}
 		tempIndex = Random.Range (0, tempBedsVisible.Count);
-		while (!tempBedsVisible[tempIndex].GetComponent<SpriteRenderer>().isVisible) {
+		while (tempBedsVisible.Count > 1 && !tempBedsVisible[tempIndex].GetComponent<SpriteRenderer>().isVisible) {
 			tempBedsVisible.RemoveAt (tempIndex);
 			tempIndex = Random.Range (0, tempBedsVisible.Count);
 		}

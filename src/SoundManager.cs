@@ -267,6 +267,7 @@ public class soundManager : MonoBehaviour {
 
 			if (name == "MChargingg") {//renaming the charging of Manny to the one existing already... yea, this is how we do
 				name = "Charging 1";
+				interruptChargeManny ();
 				interruptableChargeManny = targetNr; 
 				isNanny = true;
 
@@ -286,6 +287,7 @@ public class soundManager : MonoBehaviour {
 						interruptableTitle = targetNr;
 
 					}else if (name =="Charging 1"){
+						interruptChargeNanny ();
 						interruptableChargeNanny = targetNr;
 					} else if (name == "Charging 1") {
 						interruptChargeNanny ();

@@ -206,9 +206,8 @@ public class levelManager : MonoBehaviour {
         for (int i = 0; i < digits; i++) {
             outString += "0";
         }
-        // Tests scoreCounter, not val, so the kid counter stays all zeros until some score exists.
         // A value with more digits than the width makes Substring throw.
-        if (scoreCounter > 0) {
+        if (val > 0) {
             outString = outString.Substring(Mathf.CeilToInt(Mathf.Log10(val+1)));
             outString += string.Empty + val;
         } 

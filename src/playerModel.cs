@@ -435,6 +435,7 @@ public class playerModel : MonoBehaviour {
 		keyMashCounter++;
 		lastKeyMashTimer = Time.realtimeSinceStartup;
 		if (keyMashCounter > 10) {
+			keyMashCounter = 0;
 			StartCoroutine ("releaseAttack");
 			nextPileAnim = "pileupA";
 		}
@@ -474,7 +475,11 @@ public class playerModel : MonoBehaviour {
 		// The cooldown ends at 70% of the clip, so the next input is taken before the swing
 		// animation ends.
 		float thisCD = anim.GetCurrentAnimatorStateInfo(0).length*0.7f;
-		sm.interruptChargeNanny();
+		if (myTransform.name == "Player") {
+			sm.interruptChargeNanny ();
+		} else if (myTransform.name == "PlayerTwo") {
+			sm.interruptChargeManny ();
+		}
 		startChargeAttack = 0;
 		cooldown = thisCD;
 	}
@@ -553,7 +558,7 @@ public class playerModel : MonoBehaviour {
 
 		while ((Time.realtimeSinceStartup - timeNow) < animTimer) {
 			am.SetFloat ("Pitch", mixerPitch);
-			mixerPitch -= animIncr;
+			mixerPitch = 1.0f - animIncr * (Time.realtimeSinceStartup - timeNow) / animSpeed;
 
 			yield return null;
 		}

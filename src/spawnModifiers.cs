@@ -58,12 +58,16 @@ public class spawnModifiers : MonoBehaviour{
 
 
 
-		// A saved ramp-up speed replaces the current value before the sliders and labels are
-		// filled.
+		// Saved values replace the current ones before the sliders and labels are filled.
 		if(PlayerPrefs.HasKey("spawnSpeed")){
 			rampUpSpeed = PlayerPrefs.GetFloat("spawnSpeed");
 			Debug.Log(rampUpSpeed+ " DASASDASDSAD");
 		}
+		maxCooldown = PlayerPrefs.GetFloat("maxCool", maxCooldown);
+		stageOneMult = PlayerPrefs.GetFloat("mult1", stageOneMult);
+		stageTwoMult = PlayerPrefs.GetFloat("mult2", stageTwoMult);
+		stageThreeMult = PlayerPrefs.GetFloat("mult3", stageThreeMult);
+		stageFourMult = PlayerPrefs.GetFloat("mult4", stageFourMult);
 
 		speedSlider.value = rampUpSpeed;
 		spawnSlider.value = maxCooldown;

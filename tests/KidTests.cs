@@ -65,6 +65,19 @@ public class KidTests : Play {
 	}
 
 	[Fact]
+	public void aKidKnockedOutWhileEveryBedIsOffScreenStillFliesToABed() {
+		toLevel("toggle", "slider MaxCool 100");
+		foreach (GameObject bed in GameObject.FindGameObjectsWithTag("cama")) {
+			bed.transform.position = bed.transform.position + new Vector3(100f, 0f, 0f);
+		}
+		Transform kid = find("kidsOnPlay").transform.GetChild(0);
+		Assert.True(until(() => kidsOnTop() == 1, 8));
+		run("press Z", "wait 1", "release Z", "wait 0.3");
+		Assert.Equal("flyingaway", state(kid));
+		Assert.True(until(() => state(kid) == "sleep", 3));
+	}
+
+	[Fact]
 	public void aSpitterKeepsItsDistanceAndItsBallsAddStressUnlessSwattedAway() {
 		Random.InitState(3);
 		toLevel("toggle", "slider MaxCool 100");

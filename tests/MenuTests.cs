@@ -66,10 +66,21 @@ public class MenuTests : Play {
 	}
 
 	[Fact]
-	public void aSavedRampUpSpeedIsRestoredWhenThePanelBindsAgain() {
+	public void savedTuningValuesAreRestoredWhenThePanelBindsAgain() {
 		PlayerPrefs.SetFloat("spawnSpeed", 7f);
+		PlayerPrefs.SetFloat("maxCool", 100f);
+		PlayerPrefs.SetFloat("mult1", 0.1f);
+		PlayerPrefs.SetFloat("mult2", 0.2f);
+		PlayerPrefs.SetFloat("mult3", 0.3f);
+		PlayerPrefs.SetFloat("mult4", 0.4f);
 		Application.LoadLevel("mainMenu");
-		Assert.Contains("Canvas/Panel/sliderHolder/Text: ramp up speed = 7", run("wait 0.1", "toggle", "show"));
+		string shown = run("wait 0.1", "toggle", "show");
+		Assert.Contains("Canvas/Panel/sliderHolder/Text: ramp up speed = 7", shown);
+		Assert.Contains("Canvas/Panel/sliderHolder/Text (1): Initial Cooldown = 100", shown);
+		Assert.Contains("Canvas/Panel/sliderHolder/Text (2): Stage One Mult = 0.1", shown);
+		Assert.Contains("Canvas/Panel/sliderHolder/Text (3): Stage Two Mult = 0.2", shown);
+		Assert.Contains("Canvas/Panel/sliderHolder/Text (4): Stage Three Mult = 0.3", shown);
+		Assert.Contains("Canvas/Panel/sliderHolder/Text (5): Stage Four Mult = 0.4", shown);
 		Assert.Equal(7f, find("SpawnModifier").GetComponent<spawnModifiers>().getRampUpSpeed());
 	}
 }

@@ -427,9 +427,9 @@ namespace UnityEngine {
 		public static void SetInt(string key, int value) { values[key] = value.ToString(CultureInfo.InvariantCulture); }
 		public static void SetFloat(string key, float value) { values[key] = value.ToString("R", CultureInfo.InvariantCulture); }
 
-		public static float GetFloat(string key) {
+		public static float GetFloat(string key, float defaultValue = 0f) {
 			string value;
-			return values.TryGetValue(key, out value) ? float.Parse(value, CultureInfo.InvariantCulture) : 0f;
+			return values.TryGetValue(key, out value) ? float.Parse(value, CultureInfo.InvariantCulture) : defaultValue;
 		}
 
 		public static void Save() {
