@@ -272,8 +272,8 @@ public class MiudoModel : MonoBehaviour {
 				}
 
 				myTransform.Rotate (new Vector3 (0, 0, rotateOnDeath));
-				float dir = Mathf.Lerp (onHitPos.x, deathTarget.x, timeOfFlight / flyTempo);
-				myTransform.position = new Vector2 (dir, dirY);
+				float dirX = Mathf.Lerp (onHitPos.x, deathTarget.x, timeOfFlight / flyTempo);
+				myTransform.position = new Vector2 (dirX, dirY);
 			} else {
 
 				// Once off screen the upward speed decays quickly, and below 0.5 it snaps to 0,
@@ -299,8 +299,8 @@ public class MiudoModel : MonoBehaviour {
 				}
 				float dirY = myTransform.position.y + ySpeed * Time.deltaTime;
 				myTransform.Rotate (new Vector3 (0, 0, rotateOnDeath));
-				float dir = Mathf.Lerp (onHitPos.x, deathTarget.x, timeOfFlight / flyTempo);
-				myTransform.position = new Vector2 (dir, dirY);
+				float dirX = Mathf.Lerp (onHitPos.x, deathTarget.x, timeOfFlight / flyTempo);
+				myTransform.position = new Vector2 (dirX, dirY);
 
 
 			}

@@ -331,12 +331,12 @@ public class levelManager : MonoBehaviour {
             for (i = 0; i < Mathf.Min(allScores.Length, 10); i++) {
                 Debug.Log(allScores[i]);
                 Transform thisHolder = scoreHolder.FindChild(string.Empty + (i + 1));
-                Text thisText1 = thisHolder.FindChild("position").GetComponent<Text>();
-                Text thisText2 = thisHolder.FindChild("name").GetComponent<Text>();
-                Text thisText3 = thisHolder.FindChild("score").GetComponent<Text>();
-                thisText1.text = (i + 1) + ".";
-                thisText2.text = returnStr(allScores[i].PlayerName);
-                thisText3.text = string.Empty + allScores[i].Value;
+                Text positionText = thisHolder.FindChild("position").GetComponent<Text>();
+                Text nameText = thisHolder.FindChild("name").GetComponent<Text>();
+                Text pointsText = thisHolder.FindChild("score").GetComponent<Text>();
+                positionText.text = (i + 1) + ".";
+                nameText.text = returnStr(allScores[i].PlayerName);
+                pointsText.text = string.Empty + allScores[i].Value;
 
                 if (ourSuccess) {
                     // Highlights the first row that matches our score and name. If none is found
@@ -346,18 +346,18 @@ public class levelManager : MonoBehaviour {
                         if ((myScore == allScores[i].Value) && (thisName == allScores[i].PlayerName)) {
                             hasWrittenMyScore = true;
                         }
-                        thisText1.color = Color.yellow;
-                        thisText2.color = Color.yellow;
-                        thisText3.color = Color.yellow;
+                        positionText.color = Color.yellow;
+                        nameText.color = Color.yellow;
+                        pointsText.color = Color.yellow;
                     } else {
-                        thisText1.color = Color.white;
-                        thisText2.color = Color.white;
-                        thisText3.color = Color.white;
+                        positionText.color = Color.white;
+                        nameText.color = Color.white;
+                        pointsText.color = Color.white;
                     }
                 } else {
-                    thisText1.color = Color.white;
-                    thisText2.color = Color.white;
-                    thisText3.color = Color.white;
+                    positionText.color = Color.white;
+                    nameText.color = Color.white;
+                    pointsText.color = Color.white;
                 }
             }
             // If our entry isn't in the list, the last filled row is overwritten with it. With an
@@ -368,15 +368,15 @@ public class levelManager : MonoBehaviour {
                     i = 10;
                 }
                 Transform thisHolder = scoreHolder.FindChild(string.Empty + (i));
-                Text thisText1 = thisHolder.FindChild("position").GetComponent<Text>();
-                Text thisText2 = thisHolder.FindChild("name").GetComponent<Text>();
-                Text thisText3 = thisHolder.FindChild("score").GetComponent<Text>();
-                thisText1.color = Color.yellow;
-                thisText2.color = Color.yellow;
-                thisText3.color = Color.yellow;
-                thisText1.text = "Your score.";
-                thisText2.text = returnStr(thisName);
-                thisText3.text = string.Empty + myScore;
+                Text positionText = thisHolder.FindChild("position").GetComponent<Text>();
+                Text nameText = thisHolder.FindChild("name").GetComponent<Text>();
+                Text pointsText = thisHolder.FindChild("score").GetComponent<Text>();
+                positionText.color = Color.yellow;
+                nameText.color = Color.yellow;
+                pointsText.color = Color.yellow;
+                positionText.text = "Your score.";
+                nameText.text = returnStr(thisName);
+                pointsText.text = string.Empty + myScore;
             }
         }
 

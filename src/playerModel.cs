@@ -153,9 +153,9 @@ public class playerModel : MonoBehaviour {
 	protected void generalStart(){
 		dead = false; //we not dead yet
 		pileUp = false;//we not on pile up yet
-		GameObject a = GameObject.FindGameObjectWithTag ("GameManager");
-		if (a != null) {
-			gm = a.GetComponent<gameManager> ();
+		GameObject gmObj = GameObject.FindGameObjectWithTag ("GameManager");
+		if (gmObj != null) {
+			gm = gmObj.GetComponent<gameManager> ();
 		}
 		sm = GameObject.FindGameObjectWithTag("SoundManager").GetComponent<soundManager>();
 		lm = Camera.main.GetComponent<levelManager>();
@@ -335,16 +335,16 @@ public class playerModel : MonoBehaviour {
 		// The special meter is capped at three bars. The bar shows progress inside the current
 		// bar, e.g. 250 of max 100 fills to 0.5, and a full 300 shows 1.
 		specialCounter = Mathf.Clamp (specialCounter, 0, maxSpecial*3);
-		float fillAmounz = 0.0f;
+		float fillAmount = 0.0f;
 
 		if (specialCounter >= maxSpecial*3) {
-			fillAmounz = 1.0f;
+			fillAmount = 1.0f;
 		} else {
 			// Dividing by the literal 100 matches the fill only while maxSpecial is 100.
-			fillAmounz = (specialCounter % maxSpecial) / 100;
+			fillAmount = (specialCounter % maxSpecial) / 100;
 		}
 		if (specialBar != null) {
-			specialBar.fillAmount = fillAmounz;
+			specialBar.fillAmount = fillAmount;
 		}
 
 		// Assumes three Z images and two sprites: empty at index 0, filled at index 1.
@@ -378,15 +378,15 @@ public class playerModel : MonoBehaviour {
 	/// all zeros.
 	/// </summary>
 	private string returnNr(int digits,int val){
-		string xx = string.Empty;
+		string outString = string.Empty;
 		for (int i = 0; i < digits; i++) {
-			xx += "0";
+			outString += "0";
 		}
 		if (val > 0) {
-			xx = xx.Substring (Mathf.CeilToInt(Mathf.Log10 ((float)val+1)));
-			xx = xx + string.Empty + val;
+			outString = outString.Substring (Mathf.CeilToInt(Mathf.Log10 ((float)val+1)));
+			outString = outString + string.Empty + val;
 		}
-		return xx;
+		return outString;
 	}
 
 	protected
@@ -630,17 +630,17 @@ public class playerModel : MonoBehaviour {
 				dataToSend [1] = 4;
 			}
 			dataToSend [2] = 0;  //0 = impossible to stack with combos. 1 = Able to continue combo
-			bool weaponHit = false;
+			bool willKill = false;
 			// The enemy type comes from the first word of the object name, e.g. "Miudito (3)"
 			// gives "Miudito". Other names never count as kills.
 			string[] nameHit = other.name.Split(' ');
 
 			if (nameHit[0] == "Miudito") {
-				weaponHit = other.gameObject.GetComponent<MiudoBasicoModel> ().willDie (dataToSend [1]);
+				willKill = other.gameObject.GetComponent<MiudoBasicoModel> ().willDie (dataToSend [1]);
 			}else if (nameHit[0] == "SpitterKid") {
-				weaponHit = other.gameObject.GetComponent<MiudoSpitterModel> ().willDie (dataToSend [1]);
+				willKill = other.gameObject.GetComponent<MiudoSpitterModel> ().willDie (dataToSend [1]);
 			}
-			if (weaponHit) { //i hit and killed
+			if (willKill) { //i hit and killed
 				lm.oneMoreKid ();//Kids count incr.
 				if ((Time.realtimeSinceStartup - lastEnemyComboTimer) > 0.3) { //more than 0.3 seconds passed since last hit by this player so reset combo
 					lastHitGOs.Clear ();

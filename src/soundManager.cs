@@ -256,7 +256,7 @@ public class soundManager : MonoBehaviour {
 			}
 			break;
 		default: //named sfx from the general list
-			bool isNanny = false;
+			bool isManny = false;
 			// The source just taken is the one before the advanced index, wrapping from 0 to the
 			// last one. Its index is stored so the charge or title sound can be stopped later.
 			int targetNr = currSFXObj-1;
@@ -269,20 +269,20 @@ public class soundManager : MonoBehaviour {
 				name = "Charging 1";
 				interruptChargeManny ();
 				interruptableChargeManny = targetNr; 
-				isNanny = true;
+				isManny = true;
 
 			}
 			if (name == "MChargingg") {
 				name = "Charging 1"; //renaming the charging of Manny to the one existing already... yea, this is how we do
 				interruptChargeManny ();
 				interruptableChargeManny = targetNr;
-				isNanny = true;
+				isManny = true;
 			}
 			if (sfxNames.Contains (name)) {
 				target.clip = SFXs [sfxNames.IndexOf (name)];
 				target.Play ();
 				hasSoundPlayed = true;
-				if (!isNanny) {
+				if (!isManny) {
 					if (name == "Title WET") {
 						interruptableTitle = targetNr;
 
