@@ -59,7 +59,7 @@ public class BlamScript : MonoBehaviour {
 			//Random Height
 			playerBodyPos.y += Random.Range(0.5f, 1.5f);
 			
-			myTransform.Rotate(new Vector3(0, 0, (float)tempZ));
+			myTransform.Rotate(new Vector3(0, 0, tempZ));
 			myTransform.position = playerBodyPos;
 			blamRenderer.sprite = blams[ran];
 			StartCoroutine("WaitForBlam");

@@ -117,12 +117,11 @@ public class MiudoBasicoModel : MiudoModel {
 				if ( targetPos.x > myTransform.position.x ) {
 					// Example: diff of 1 by 1 gives 45 degrees, minus 90 is -45.
 					valZ = Mathf.Atan(Mathf.Abs(diff.x) / Mathf.Abs(diff.y));
-					// Radians to degrees.
-					valZ *= 57.29578f;
+					valZ *= Mathf.Rad2Deg;
 					valZ -= 90;
 				} else {
 					valZ = Mathf.Atan(Mathf.Abs(diff.y) / Mathf.Abs(diff.x));
-					valZ *= 57.29578f;
+					valZ *= Mathf.Rad2Deg;
 				}
 			}
 		}

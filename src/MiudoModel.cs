@@ -153,9 +153,7 @@ public class MiudoModel : MonoBehaviour {
 			}
 		} else {
 			hp -= data [1];
-			int temp = Random.Range (0, 2);
-			string tempAnim = "levaporrada"+temp;
-			anim.Play (tempAnim);
+			anim.Play ("levaporrada" + Random.Range (0, 2));
 			miniStun = maxStun;		
 		}
 

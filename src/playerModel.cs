@@ -173,7 +173,7 @@ public class playerModel : MonoBehaviour {
 	public void generalFixedUpdate(){
 		// Death happens once stress reaches maxStress. The dead flag stops it re-running, and
 		// disabling the main collider plus untagging the object takes the player out of play.
-		if (lm.isReady()&& !dead && stressLevel >= maxStress && ! dead) {
+		if (lm.isReady()&& !dead && stressLevel >= maxStress) {
 			dead = true;
 			sm.PlaySFX (SoundDie);
 			anim.Play ("die", -1, 0f);
@@ -340,8 +340,7 @@ public class playerModel : MonoBehaviour {
 		if (specialCounter >= maxSpecial*3) {
 			fillAmount = 1.0f;
 		} else {
-			// Dividing by the literal 100 matches the fill only while maxSpecial is 100.
-			fillAmount = (specialCounter % maxSpecial) / 100;
+			fillAmount = (specialCounter % maxSpecial) / maxSpecial;
 		}
 		if (specialBar != null) {
 			specialBar.fillAmount = fillAmount;
@@ -383,7 +382,7 @@ public class playerModel : MonoBehaviour {
 			outString += "0";
 		}
 		if (val > 0) {
-			outString = outString.Substring (Mathf.CeilToInt(Mathf.Log10 ((float)val+1)));
+			outString = outString.Substring (Mathf.CeilToInt(Mathf.Log10 (val+1)));
 			outString = outString + string.Empty + val;
 		}
 		return outString;
